@@ -1,0 +1,19 @@
+namespace ChartboostSDK
+{
+	/// <summary>
+	/// Codes come from the native ad SDK, which is why 7 is skipped; keep them unchanged.
+	/// </summary>
+	public enum CBImpressionError
+	{
+		Internal = 0,
+		InternetUnavailable = 1,
+		TooManyConnections = 2,
+		WrongOrientation = 3,
+		FirstSessionInterstitialsDisabled = 4,
+		NetworkFailure = 5,
+		NoAdFound = 6,
+		ImpressionAlreadyVisible = 8,
+		NoHostActivity = 9,
+		UserCancellation = 10,
+	}
+}
