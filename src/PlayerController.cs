@@ -115,13 +115,13 @@ public class PlayerController : MonoBehaviour {
 					player.GetComponent<UIAnchor>().relativeOffset.y = maxDown;
 					goDown = false;
 					GameManager.Instance.showFinal = true;
-					// Once the player is destroyed, the next paused frame would touch a null
-					// player, since the else branch never checks it.
 					Destroy(player);
 				}
 			}
 		}else{
-			player.GetComponent<UISpriteAnimation>().enabled = false;
+			if(player!=null){
+				player.GetComponent<UISpriteAnimation>().enabled = false;
+			}
 		}
 	}
 
