@@ -32,8 +32,7 @@ namespace UnityEngine
 		public static void Destroy (Object o)
 		{
 			o.destroyed = true;
-			var g = o as GameObject;
-			if (g == null) return;
+			if (!(o is GameObject g)) return;
 			Engine.objects.Remove(g);
 			Engine.invokes.RemoveAll(i => ReferenceEquals(i.Item2.gameObject, g));
 			foreach (var c in g.components) {
