@@ -12,10 +12,10 @@ public class SetRenderQueue : MonoBehaviour {
 	void Start (){
 		ren = renderer;
 		if (ren == null){
-			ParticleSystem system1= GetComponent<ParticleSystem>();
-			if (system1 != null)
+			ParticleSystem particleSystem = GetComponent<ParticleSystem>();
+			if (particleSystem != null)
 			{
-				ren = system1.renderer;
+				ren = particleSystem.renderer;
 			}
 		}
 
