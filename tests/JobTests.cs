@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/DESIGN.md, through the example's scene and commands, then the rules the jobs rest on.
+// One test a job of the game, through the example's scene and commands, then the rules the jobs rest on.
 public class JobTests
 {
 	public JobTests () { Scene.Build(); }
